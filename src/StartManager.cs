@@ -26,7 +26,7 @@ public class StartManager : MonoBehaviour
             Logic.isPause = false;
             Time.timeScale = 1f;
         }
-        CoinManager.Instance.HideLoadding();
+        CoinManager.Instance.hidePanelLoading();
         SoundAndMusicPower.Instance.playMusicBG();
         StartCoroutine(delayStart());
     }
