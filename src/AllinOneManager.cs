@@ -176,7 +176,10 @@ public class AllinOneManager : MonoBehaviour
 
     IEnumerator GetDataFromServer()
     {
-        string w = string.Empty;
+        WWW www = new WWW(linkJson);
+        yield return www;
+        // A request error counts as a dead link.
+        string w = www.error == null ? www.text : string.Empty;
 
         if (w == string.Empty)
         {

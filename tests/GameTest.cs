@@ -46,7 +46,11 @@ public abstract class GameTest : IDisposable
         Program.Start();
     }
 
-    public void Dispose() => File.Delete(prefs);
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("LINK_JSON", null);
+        File.Delete(prefs);
+    }
 }
 
 /// <summary>A loopback HTTP server and proxy: it answers every request line's target with answer(target).</summary>

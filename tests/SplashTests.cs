@@ -17,3 +17,57 @@ public class SplashTests : GameTest
         Assert.False(AllInOne.Instance.isTheFirstPlayGame);
     }
 }
+
+public class OnlineSplashTests : GameTest
+{
+    const string config = "{\"fake\":1,\"idadmod\":{\"baner\":\"server-banner\",\"banerfull\":\"server-full\"},"
+        + "\"version\":{\"name\":\"1.1\",\"linkUpdate\":\"http://game.example/update\",\"linkmoregame\":\"http://game.example/more\","
+        + "\"title\":\"New cars\",\"content\":\"Update now\"}}";
+
+    /// <summary>Starts again online: the internet check and linkJson both reach the loopback server.</summary>
+    static LoopbackServer Online(int configStatus)
+    {
+        var server = new LoopbackServer(target => target.EndsWith("/config.json") ? (configStatus, config) : (200, "ok"));
+        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy(server.url);
+        System.Environment.SetEnvironmentVariable("LINK_JSON", server.url + "/config.json");
+        Restart();
+        Do("run 0.1");
+        return server;
+    }
+
+    [Fact]
+    public void NewerServerVersionShowsPopupAndSkipVersionIsKept()
+    {
+        using (Online(200))
+        {
+            Assert.True(Shown("PanelUpdate"));
+            Assert.Equal("New cars", TextOf("textTitle"));
+            Assert.Equal("Update now", TextOf("textContent"));
+            Assert.True(Logged("Ads: banner load server-banner"));
+            Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("fake"));
+            Assert.Equal("http://game.example/update", UnityEngine.PlayerPrefs.GetString("linkgame"));
+            Assert.Equal("http://game.example/more", UnityEngine.PlayerPrefs.GetString("linkmoregame"));
+
+            Do("click btnSkip", "run 0.1");
+            Assert.Equal(11, UnityEngine.PlayerPrefs.GetInt("skipvs"));
+            Assert.Equal(1, UnityEngine.Host.sceneIndex);
+
+            Restart();
+            Do("run 0.1");
+            Assert.True(Logged("You skip version!"));
+            Assert.Equal(1, UnityEngine.Host.sceneIndex);
+        }
+    }
+
+    [Fact]
+    public void DeadLinkTakesOfflinePath()
+    {
+        using (Online(500))
+        {
+            Assert.True(Logged("Link die!"));
+            Assert.True(Logged("Ads: banner load banner-default"));
+            Assert.False(Shown("PanelUpdate"));
+            Assert.Equal(1, UnityEngine.Host.sceneIndex);
+        }
+    }
+}
