@@ -41,6 +41,7 @@ public class DailyManager : MonoBehaviour
         {
 
             DayLate = currentDay;
+            monthLate = currentMonth;
             if (dayCount < 6)
             { 
                 dayCount++; 
