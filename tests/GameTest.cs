@@ -46,6 +46,15 @@ public abstract class GameTest : IDisposable
         Program.Start();
     }
 
+    /// <summary>Starts again with these PlayerPrefs stored, and waits for the main menu.</summary>
+    protected static void StartWith(params (string key, int value)[] prefs)
+    {
+        foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
+        PlayerPrefs.Save();
+        Restart();
+        Do("run 2");
+    }
+
     public void Dispose()
     {
         Environment.SetEnvironmentVariable("LINK_JSON", null);

@@ -45,6 +45,7 @@ public class OnlineSplashTests : GameTest
             Assert.Equal("Update now", TextOf("textContent"));
             Assert.True(Logged("Ads: banner load server-banner"));
             Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("fake"));
+            Assert.True(AllInOne.Instance.isFake);
             Assert.Equal("http://game.example/update", UnityEngine.PlayerPrefs.GetString("linkgame"));
             Assert.Equal("http://game.example/more", UnityEngine.PlayerPrefs.GetString("linkmoregame"));
 
@@ -60,14 +61,46 @@ public class OnlineSplashTests : GameTest
     }
 
     [Fact]
-    public void DeadLinkTakesOfflinePath()
+    public void DeadLinkTakesOfflinePathWithStoredFakeFlagUntilThePassDate()
     {
+        UnityEngine.PlayerPrefs.SetInt("fake", 1);
+        UnityEngine.PlayerPrefs.Save();
         using (Online(500))
         {
             Assert.True(Logged("Link die!"));
             Assert.True(Logged("Ads: banner load banner-default"));
             Assert.False(Shown("PanelUpdate"));
             Assert.Equal(1, UnityEngine.Host.sceneIndex);
+            Assert.True(AllInOne.Instance.isFake);
         }
+        UnityEngine.PlayerPrefs.SetInt("pass", 1);
+        UnityEngine.PlayerPrefs.Save();
+        using (Online(500))
+            Assert.False(AllInOne.Instance.isFake);
+    }
+}
+
+public class PassDateTests : GameTest
+{
+    static bool Passes(int year, int month, int day)
+    {
+        var manager = Find("AllinOneManager").GetComponent<AllinOneManager>();
+        Scenes.Set(Scenes.Set(Scenes.Set(manager, "yearPass", year), "monthPass", month), "dayPass", day);
+        UnityEngine.PlayerPrefs.SetInt("pass", 0);
+        manager.CheckPass();
+        return UnityEngine.PlayerPrefs.GetInt("pass") == 1;
+    }
+
+    [Fact]
+    public void PassesOnlyStrictlyAfterTheDate()
+    {
+        System.DateTime today = System.DateTime.Today;
+        int y = today.Year, m = today.Month, d = today.Day;
+        Assert.False(Passes(y, m, d));
+        Assert.True(Passes(y, m, d - 1));
+        Assert.False(Passes(y, m + 1, 0));
+        Assert.True(Passes(y, m - 1, 32));
+        Assert.True(Passes(y - 1, 13, 32));
+        Assert.False(Passes(y + 1, 0, 0));
     }
 }
