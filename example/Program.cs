@@ -23,7 +23,7 @@ public static class Program
     public static void Start()
     {
         Scenes.Register();
-        Host.Start(0);
+        Host.Start();
     }
 
     /// <summary>Carries out one command; see the README for the list.</summary>

@@ -7,7 +7,6 @@ namespace UnityEngine.UI
     public class Text : Component
     {
         public string text = string.Empty;
-        public Font font;
     }
 
     public class Image : Component

@@ -123,7 +123,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x:0.##}, {y:0.##})";
     }
 
     public struct Vector3
@@ -133,7 +132,6 @@ namespace UnityEngine
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
     /// <summary>Only rotations by Euler angles are used here, so it keeps them as they are given, in 0..360.</summary>
@@ -336,7 +334,7 @@ namespace UnityEngine
         }
 
         /// <summary>A new start of the game: every object goes, PlayerPrefs are read from the file, scene 0 loads.</summary>
-        public static void Start(int scene = 0)
+        public static void Start()
         {
             foreach (var g in objects.ToList()) DestroyNow(g);
             coroutines.Clear(); destroyQueue.Clear();
@@ -344,7 +342,7 @@ namespace UnityEngine
             quit = false;
             Time.timeScale = 1f;
             PlayerPrefs.Load();
-            LoadNow(scene);
+            LoadNow(0);
         }
 
         public static IEnumerable<GameObject> ActiveObjects => objects.Where(g => g.activeInHierarchy).ToList();
