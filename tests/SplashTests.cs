@@ -36,7 +36,7 @@ public class OnlineSplashTests : GameTest
     }
 
     [Fact]
-    public void NewerServerVersionShowsPopupAndSkipVersionIsKept()
+    public void NewerServerVersionShowsPopupUpdateOpensTheLinkAndSkipVersionIsKept()
     {
         using (Online(200))
         {
@@ -49,7 +49,12 @@ public class OnlineSplashTests : GameTest
             Assert.Equal("http://game.example/update", UnityEngine.PlayerPrefs.GetString("linkgame"));
             Assert.Equal("http://game.example/more", UnityEngine.PlayerPrefs.GetString("linkmoregame"));
 
-            Do("click btnSkip", "run 0.1");
+            Do("click btnUpdate", "run 0.1");
+            Assert.True(Logged("Application.OpenURL: http://game.example/update"));
+            Assert.Equal(1, UnityEngine.Host.sceneIndex);
+
+            Restart();
+            Do("run 0.1", "click btnSkip", "run 0.1");
             Assert.Equal(11, UnityEngine.PlayerPrefs.GetInt("skipvs"));
             Assert.Equal(1, UnityEngine.Host.sceneIndex);
 
