@@ -20,9 +20,7 @@ public abstract class GameTest : IDisposable
     {
         Offline();
         Host.prefsPath = prefs;
-        Logic.ToLevel = false;
-        Debug.lines.Clear();
-        Program.Start();
+        Restart();
     }
 
     /// <summary>Every request goes to a closed loopback port and fails at once.</summary>
