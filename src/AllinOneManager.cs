@@ -135,10 +135,12 @@ public class AllinOneManager : MonoBehaviour
     {
         WWW www = new WWW("http://google.com");
         yield return www;
-        // Any request error takes the offline path: default ad ids, then the main scene.
+        // Any request error takes the offline path: the stored fake flag, default ad ids, then the
+        // main scene.
         if (www.error != null)
         {
             Debug.Log("No Connect!");
+            checkFakeOnNoInerNet();
             Action_No_Connect();
         }
         else

@@ -36,7 +36,8 @@ public class DailyManager : MonoBehaviour
         currentMonth = System.DateTime.Now.Month;
 
         // Advances one step per launch on a new day, however many days were missed. The month
-        // check covers a new month whose day number is not higher. The cycle wraps 6 to 1.
+        // check covers a new month whose day number is not higher, also across a new year. The
+        // cycle wraps 6 to 1.
         if (currentDay > DayLate)
         {
 
@@ -52,7 +53,7 @@ public class DailyManager : MonoBehaviour
             }
 
         }
-        else if(currentMonth > monthLate)
+        else if(currentMonth != monthLate)
         {
             if (dayCount < 6)
             {

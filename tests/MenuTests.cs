@@ -14,6 +14,10 @@ public class MainMenuTests : GameTest
         Do("run 2");
         Assert.Equal(2, PlayerPrefs.GetInt("DAYCOUNT"));
         Assert.Equal(new[] { false, true, false, false, false, false }, Unblocked());
+
+        // Last played on a higher day in a month numbered after this one: a month of the year before.
+        StartWith(("DAYLATE", 31), ("MONTHLATE", System.DateTime.Now.Month % 12 + 1));
+        Assert.Equal(3, PlayerPrefs.GetInt("DAYCOUNT"));
     }
 
     static void AssertPaused(bool paused)

@@ -12,9 +12,12 @@ public class SplashTests : GameTest
         Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("TheFirstPlayGame"));
         Assert.True(AllInOne.Instance.isTheFirstPlayGame);
 
+        UnityEngine.PlayerPrefs.SetInt("fake", 1);
+        UnityEngine.PlayerPrefs.Save();
         Restart();
         Do("run 1");
         Assert.False(AllInOne.Instance.isTheFirstPlayGame);
+        Assert.True(AllInOne.Instance.isFake);
     }
 }
 
