@@ -92,7 +92,7 @@ public class AllinOneManager : MonoBehaviour
         // than both this and any version the player later skips.
         if (!PlayerPrefs.HasKey("skipvs"))
         {
-            PlayerPrefs.SetInt("skipvs", GetNumbleOnStringVS(Application.version));
+            PlayerPrefs.SetInt("skipvs", GetNumberOnStringVS(Application.version));
             PlayerPrefs.Save();
         }
 
@@ -140,7 +140,7 @@ public class AllinOneManager : MonoBehaviour
         if (www.error != null)
         {
             Debug.Log("No Connect!");
-            checkFakeOnNoInerNet();
+            checkFakeOnNoInternet();
             Action_No_Connect();
         }
         else
@@ -153,7 +153,7 @@ public class AllinOneManager : MonoBehaviour
 	/// <summary>
 	/// Offline, falls back to the last stored "fake" flag; a reached pass date overrides it.
 	/// </summary>
-	void checkFakeOnNoInerNet()
+	void checkFakeOnNoInternet()
 	{
         if (isPass == true)
             return;
@@ -165,7 +165,7 @@ public class AllinOneManager : MonoBehaviour
     /// Fallback for a slow or failed server fetch: if no data has loaded after 2 real-time seconds,
     /// continue as if offline.
     /// </summary>
-    IEnumerator DelayLoaddLevel____()
+    IEnumerator DelayLoadLevel()
     {
         yield return new WaitForSecondsRealtime(2.0f);
 
@@ -190,7 +190,7 @@ public class AllinOneManager : MonoBehaviour
 
             AllInOne.Instance.loadAdmob(admobIdBanerDefult , admobIdFullBanerDefult);
 
-            checkFakeOnNoInerNet();
+            checkFakeOnNoInternet();
 
             Action_No_Connect();
 
@@ -231,11 +231,11 @@ public class AllinOneManager : MonoBehaviour
 
             linkGameCurrent = version["linkUpdate"].ToString();
             linkMoregame = version["linkmoregame"].ToString();
-            nameVersion = GetNumbleOnStringVS(version["name"].ToString());
+            nameVersion = GetNumberOnStringVS(version["name"].ToString());
 
             // Prompt only when the server version is newer than both the installed version and the
             // stored skipped version.
-            if (nameVersion > GetNumbleOnStringVS(Application.version))
+            if (nameVersion > GetNumberOnStringVS(Application.version))
             {
                 if (nameVersion > PlayerPrefs.GetInt("skipvs"))
                 {
@@ -272,19 +272,19 @@ public class AllinOneManager : MonoBehaviour
     /// Drops every "." and parses the rest, so "1.2.3" becomes 123. int.Parse throws
     /// FormatException on an empty result or any other non-digit.
     /// </summary>
-    int GetNumbleOnStringVS(string nameVs)
+    int GetNumberOnStringVS(string nameVs)
     {
-        string numbleName = string.Empty;
-        int numbleRlt = 0;
+        string numberName = string.Empty;
+        int numberResult = 0;
         for(int i = 0; i < nameVs.Length; i++)
         {
             if (nameVs[i].ToString() != ".")
             {
-                numbleName += nameVs[i].ToString();
+                numberName += nameVs[i].ToString();
             }
         }
-        numbleRlt = int.Parse(numbleName);
-        return numbleRlt;
+        numberResult = int.Parse(numberName);
+        return numberResult;
     }
 
     void Action_No_Connect()
@@ -298,7 +298,7 @@ public class AllinOneManager : MonoBehaviour
     {
         StartCoroutine(GetDataFromServer());
         AllInOne.Instance._OnLoginLB();
-        StartCoroutine(DelayLoaddLevel____());
+        StartCoroutine(DelayLoadLevel());
     }
 
     public void ShowUpdateVersion()

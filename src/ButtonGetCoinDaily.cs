@@ -31,7 +31,7 @@ public class ButtonGetCoinDaily : MonoBehaviour
     /// <summary>
     /// True when this day's coins were already taken.
     /// </summary>
-    public bool check__()
+    public bool checkTaken()
     {
         return PlayerPrefs.GetInt(day) == 1;
     }

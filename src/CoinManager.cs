@@ -75,7 +75,7 @@ public class CoinManager : KeptSingleton<CoinManager>
         notEnoughCoin.SetActive(true);
     }
 
-    public void MinnusCoin(int amount)
+    public void MinusCoin(int amount)
     {
         AddCoin(-amount);
     }

@@ -132,14 +132,14 @@ public class DailyManager : MonoBehaviour
     }
 
     /// <summary>
-    /// True only when today's button reports check__ as false.
+    /// True only when today's button reports checkTaken as false.
     /// </summary>
     public bool checkGetAll()
     {
         bool state = false;
         for (int i = 0; i < btnGetCoin.Length; i++)
         {
-            if ((!btnGetCoin[i].check__()) && (i) == dayCount - 1)
+            if ((!btnGetCoin[i].checkTaken()) && (i) == dayCount - 1)
             {
                 state = true;
             }

@@ -31,7 +31,7 @@ public class ModeManager : MonoBehaviour
 		}
 
 		// Coins are deducted only after the price check passes.
-		CoinManager.Instance.MinnusCoin(PRICES[indexMode]);
+		CoinManager.Instance.MinusCoin(PRICES[indexMode]);
 		btnsMode[indexMode].UnlockButton();
 	}
 

@@ -26,7 +26,7 @@ public class WheelJointCarMovement : MonoBehaviour {
     private float brakeSpeed = 2500f;
 
     float gravity = 9.81f;
-    bool isBake;
+    bool isBrake;
     bool intro;
     public static float velocity;
 
@@ -88,7 +88,7 @@ public class WheelJointCarMovement : MonoBehaviour {
         if (Logic.IsEnd) {
 
 
-            isBake = true;
+            isBrake = true;
 
             // A forward (negative) spin is cut to 0 at once; a backward spin winds down by
             // brakeSpeed per second.
@@ -143,16 +143,16 @@ public class WheelJointCarMovement : MonoBehaviour {
 
         }
 
-        isBake = CnControls.CnInputManager.GetButton("Jump");
-        if (isBake && motorBack.motorSpeed > 0) {
+        isBrake = CnControls.CnInputManager.GetButton("Jump");
+        if (isBrake && motorBack.motorSpeed > 0) {
 
 
             motorBack.motorSpeed = Mathf.Clamp(motorBack.motorSpeed - brakeSpeed * Time.deltaTime, 0f, maxBwdSpeed);
 
 
-        } else if (isBake && motorBack.motorSpeed < 0) {
+        } else if (isBrake && motorBack.motorSpeed < 0) {
 
-            isBake = true;
+            isBrake = true;
 
             motorBack.motorSpeed = Mathf.Clamp(motorBack.motorSpeed + brakeSpeed * Time.deltaTime, maxFwdSpeed, 0f);
 
