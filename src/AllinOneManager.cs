@@ -158,7 +158,7 @@ public class AllinOneManager : MonoBehaviour
         if (isPass == true)
             return;
 
-        AllInOne.Instance.isFake = PlayerPrefs.GetInt("fake") == 1 ? true : false;
+        AllInOne.Instance.isFake = PlayerPrefs.GetInt("fake") == 1;
     }
 
     /// <summary>
@@ -200,8 +200,7 @@ public class AllinOneManager : MonoBehaviour
             isLoadJsonComplete = true;
             Debug.Log("Load Json completed!");
 
-            string jString = w;
-            Dictionary<string, object> dictJson = Json.Deserialize(jString) as Dictionary<string, object>;
+            Dictionary<string, object> dictJson = Json.Deserialize(w) as Dictionary<string, object>;
 
             // The server value is stored so later offline launches reuse it.
             if (dictJson["fake"].ToString() == "1")
@@ -275,16 +274,14 @@ public class AllinOneManager : MonoBehaviour
     int GetNumberOnStringVS(string nameVs)
     {
         string numberName = string.Empty;
-        int numberResult = 0;
         for(int i = 0; i < nameVs.Length; i++)
         {
-            if (nameVs[i].ToString() != ".")
+            if (nameVs[i] != '.')
             {
-                numberName += nameVs[i].ToString();
+                numberName += nameVs[i];
             }
         }
-        numberResult = int.Parse(numberName);
-        return numberResult;
+        return int.Parse(numberName);
     }
 
     void Action_No_Connect()
@@ -303,8 +300,8 @@ public class AllinOneManager : MonoBehaviour
 
     public void ShowUpdateVersion()
     {
-        textTitle.text = string.Empty + titleUpdate;
-        textContent.text = string.Empty + contentUpdate;
+        textTitle.text = titleUpdate;
+        textContent.text = contentUpdate;
         panelUpdate.gameObject.SetActive(true);
         panelUpdate.show(true);            
     }
@@ -355,7 +352,7 @@ public class AllinOneManager : MonoBehaviour
     {
         // Once "pass" is stored, it is never cleared here, so the date check is skipped on every
         // later launch.
-        bool pass = PlayerPrefs.GetInt("pass") == 0 ? false : true;
+        bool pass = PlayerPrefs.GetInt("pass") != 0;
         if (pass == true)
         {
             isPass = true;

@@ -29,7 +29,7 @@ public class CoinManager : KeptSingleton<CoinManager>
 
     void UpdateText()
     {
-        txtCoin.text = string.Empty + coins;
+        txtCoin.text = coins.ToString();
     }
 
     public void showPanelLoading()

@@ -139,7 +139,7 @@ public class DailyManager : MonoBehaviour
         bool state = false;
         for (int i = 0; i < btnGetCoin.Length; i++)
         {
-            if ((!btnGetCoin[i].checkTaken()) && (i) == dayCount - 1)
+            if ((!btnGetCoin[i].checkTaken()) && i == dayCount - 1)
             {
                 state = true;
             }

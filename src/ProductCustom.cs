@@ -31,19 +31,19 @@ public class ProductCustom : MonoBehaviour
     public void setInfo(string Title, int price, int _indexButton, ModeManager mode, string str)
     {
         // Sprites are one-based: index 2 loads str + "3", and the locked variant adds "_Lock".
-        imgBlock.sprite = Resources.Load<Sprite>(str + string.Empty + (_indexButton + 1) + "_Lock");
+        imgBlock.sprite = Resources.Load<Sprite>(str + (_indexButton + 1) + "_Lock");
         textTitle.text = Title;
         // Unlock state is keyed by the title, so products sharing a title share it, and renaming
         // one relocks it.
         keyProduct = Title;
 
-        previewImg.sprite = Resources.Load<Sprite>(str + string.Empty + (_indexButton + 1));
+        previewImg.sprite = Resources.Load<Sprite>(str + (_indexButton + 1));
         txtPrice.text = "-" + price;
 
         // Free items count as unlocked without reading any saved flag.
         if(price != 0)
         {
-            unlocked = PlayerPrefs.GetInt(Title + "unlocked") == 0 ? false : true;
+            unlocked = PlayerPrefs.GetInt(Title + "unlocked") != 0;
         }
         else
         {

@@ -77,14 +77,14 @@ public class ScoreManager : MonoBehaviour
         changeScore();
 
         txtScore.text = "Score: " + totalScore;
-        textsEndgame[0].text = string.Empty + damage / 100;
-        textsEndgame[1].text = string.Empty + boneBreakinng * score1_boneBreaking;
-        textsEndgame[2].text = string.Empty + partsBody * score1_partBody;
-        textsEndgame[3].text = string.Empty + airTime * score1_airTime;
-        textsEndgame[4].text = string.Empty + totalScore;
+        textsEndgame[0].text = (damage / 100).ToString();
+        textsEndgame[1].text = (boneBreakinng * score1_boneBreaking).ToString();
+        textsEndgame[2].text = (partsBody * score1_partBody).ToString();
+        textsEndgame[3].text = (airTime * score1_airTime).ToString();
+        textsEndgame[4].text = totalScore.ToString();
         // Truncated, so 100 points give 9 coins.
         coinEarnd = totalScore / 11;
-        textsEndgame[5].text = string.Empty + coinEarnd;
+        textsEndgame[5].text = coinEarnd.ToString();
 
 
         StartCoroutine(delayAdcoin());

@@ -42,8 +42,8 @@ public class WheelJointCarMovement : MonoBehaviour {
 
         vehicleControl = GetComponent<VehicleControl>();
 
-        rg2d.centerOfMass = centerOfMass.transform.localPosition;
-        wheelJoints = base.gameObject.GetComponents<WheelJoint2D>();
+        rg2d.centerOfMass = centerOfMass.localPosition;
+        wheelJoints = gameObject.GetComponents<WheelJoint2D>();
         // JointMotor2D is a struct: this copy is changed each step and written back to every
         // joint.
         motorBack = wheelJoints[0].motor;
@@ -113,7 +113,7 @@ public class WheelJointCarMovement : MonoBehaviour {
 
             // At 30 degrees the slope term is 9.81 * 0.5 * 80 = 392.4 per second, against 1000
             // from input.
-            motorBack.motorSpeed = Mathf.Clamp(motorBack.motorSpeed - (dir * accelerationRate - gravity * Mathf.Sin(slope * Mathf.PI / 180) * 80) * Time.deltaTime, maxFwdSpeed, maxBwdSpeed);
+            motorBack.motorSpeed = Mathf.Clamp(motorBack.motorSpeed - (dir * accelerationRate - gravity * Mathf.Sin(slope * Mathf.Deg2Rad) * 80) * Time.deltaTime, maxFwdSpeed, maxBwdSpeed);
 
         }
 
@@ -125,7 +125,7 @@ public class WheelJointCarMovement : MonoBehaviour {
 
 
 
-            motorBack.motorSpeed = Mathf.Clamp(motorBack.motorSpeed - (decelerationRate - gravity * Mathf.Sin(slope * Mathf.PI / 180) * 80) * Time.deltaTime, maxFwdSpeed, 0f);
+            motorBack.motorSpeed = Mathf.Clamp(motorBack.motorSpeed - (decelerationRate - gravity * Mathf.Sin(slope * Mathf.Deg2Rad) * 80) * Time.deltaTime, maxFwdSpeed, 0f);
 
 
 
@@ -136,7 +136,7 @@ public class WheelJointCarMovement : MonoBehaviour {
 
             
 
-            motorBack.motorSpeed = Mathf.Clamp(motorBack.motorSpeed - (-decelerationRate - gravity * Mathf.Sin(slope * Mathf.PI / 180) * 80) * Time.deltaTime, 0f, maxBwdSpeed);
+            motorBack.motorSpeed = Mathf.Clamp(motorBack.motorSpeed - (-decelerationRate - gravity * Mathf.Sin(slope * Mathf.Deg2Rad) * 80) * Time.deltaTime, 0f, maxBwdSpeed);
 
 
 

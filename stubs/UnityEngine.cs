@@ -146,6 +146,7 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Rad2Deg = 180f / PI;
+        public const float Deg2Rad = PI / 180f;
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
